@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class JInAppController : MonoBehaviour {
-  int inAppType;
+  public int inAppType;
 	// Use this for initialization
 	void Start () {
 
