@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from empty prefs, a fresh engine, fresh stand-ins and the game's statics as at
+// start, loads the player's scenes and works as the player's commands do. A script exception or
+// logged error fails the test.
+[Collection("game")]
+public abstract class GameTest : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	protected GameTest() : this(null) { }
+
+	protected GameTest(string prefsFile)
+	{
+		Console.SetOut(output);
+		Start(prefsFile);
+	}
+
+	// A start of the game, as the player makes it.
+	protected static void Start(string prefsFile)
+	{
+		Host.Reset(prefsFile, 1);
+		foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+		Scenes.Register();
+		Host.Load("Splash");
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Assert.Empty(Host.Errors);
+	}
+
+	// What the game and the stand-ins printed since the last call.
+	protected string Said()
+	{
+		string text = output.ToString();
+		output.GetStringBuilder().Clear();
+		return text;
+	}
+
+	protected static void Do(string commands)
+	{
+		foreach (string line in commands.Split('\n')) Commands.Run(line);
+	}
+
+	protected static int Coins { get { return PlayerPrefs.GetInt("Coins"); } }
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+
+	// From a first start to the menu as a guest, with the menu's buttons in.
+	protected static void ToMenu()
+	{
+		Do("wait 4.1\ntap SignInPage.OnGuest\nwait 1.5");
+	}
+
+	// From the menu into the level through level and car selection.
+	protected static void ToLevel(int level)
+	{
+		Do("tap Menu.OnPlayAtMenu\nwait 1\nclick Level" + level + "\nwait 1\ntap Menu.OnPlayAt_Player\nwait 5");
+	}
+
+	// The car in all three parking zones.
+	protected static void InZones()
+	{
+		Do("enter colBody ParkFront\nenter colBody ParkBack\nenter colBody ParkMiddle\nwait 0.1");
+	}
+}
