@@ -484,7 +484,8 @@ namespace StandIn
 	// The host side of the engine stand-in: what Unity's player does around the game's scripts.
 	public static class Host
 	{
-		public const float Step = 0.02f;
+		// 64 frames a second: every game time is then exact in binary, so "3 s away" is exactly 3 s.
+		public const float Step = 1f / 64;
 		public static string Scene { get; private set; }
 		public static bool QuitRequested { get; internal set; }
 		public static readonly List<string> Errors = new List<string>();
