@@ -64,7 +64,7 @@ public class JFreeCredit : MonoBehaviour
 		{
 			switch(freeCreditType)
 			{ 
-				case "YouTube":
+				case "YouTubeBy":
 					// Unlike JAllCalls, one failed quick return is enough for the next return to
 					// pay the full 1000 coins.
 					if(Time.time >= nativeOutTime+3 || subscriptionCount>=1)

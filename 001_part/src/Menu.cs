@@ -852,6 +852,9 @@ public class Menu : MonoBehaviour
         if (GameData.GetCoins() >= price[GetCurrentPlayerIndex()])
         {
             GameData.SetCoins(GameData.GetCoins() - price[GetCurrentPlayerIndex()]);
+            GameData.UnLockVehicle(GetCurrentPlayerIndex(), GameData.GetCarMode());
+            CheckPlayerDetail();
+            UpdateCurrency();
             PopUpManager.instance.SetMessage(PopUpManager.TypeOfButton.yesNo, PopUpManager.TypeOfMessage.playerIsUnlock_Succ);
         }
         else
