@@ -226,16 +226,14 @@ public class GameManager : MonoBehaviour
     public void OnPauseBtn()
     {
         OnClick();
+        pausePanel.SetActive(true);
         // Pausing both mutes audio and freezes game time. The resume and exit paths restore the
         // time scale to 1, and restore volume only when the "Sound" preference is "On".
         AudioListener.volume = 0;
         Time.timeScale = 0;
         HideAllInGameContent();
-        // Invoke is driven by scaled time, so this delayed call is not counted down while
-        // timeScale is 0.
-        Invoke("ShowBanner", 0.45f);
+        ShowBanner();
         StartCoroutine(ShowAd("levelpas", 0, 0));
-        pausePanel.SetActive(true);
     }
     public void OnHidePause()
     {

@@ -782,6 +782,7 @@ public class Menu : MonoBehaviour
                     CurrentlevelBtn.CheckLock();
                 if (watchCount >= levelWatchCount[levelToUnlock])
                 {
+                    watchCount = 0;
                     CallBackUnlockLevelByVideo();
                 }
                 else
