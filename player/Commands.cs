@@ -38,6 +38,14 @@ public static class Commands
 		return true;
 	}
 
+	// Not scaled to nothing and not moved off the screen, itself or through a parent.
+	static bool OnScreen(GameObject g)
+	{
+		for (Transform t = g.transform; t; t = t.parent)
+			if (t.localScale.x == 0 || Math.Abs(t.localPosition.x) >= 2000 || Math.Abs(t.localPosition.y) >= 800) return false;
+		return true;
+	}
+
 	static float Seconds(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 	// A UI button wired to a public method of the live script of that type.
@@ -82,19 +90,22 @@ public static class Commands
 
 	static GameObject Find(string name) { return GameObject.Find(name); }
 
-	// The screen: each visible placeholder panel, text, picture, disabled button, animator, sound,
+	// The screen: the clones the game made, each placeholder panel on it, text, picture, disabled button, animator, sound,
 	// and where the camera and the AI cars are headed.
 	static void Show()
 	{
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "scene {0}, time {1:0.00}, time scale {2}, volume {3}, skybox {4}",
 			Host.Scene, Host.Now, Time.timeScale, AudioListener.volume, RenderSettings.skybox ? RenderSettings.skybox.name : "none"));
-		foreach (GameObject g in Host.Objects)
+		var clones = Host.Objects.Where(g => g.name.EndsWith("(Clone)")).GroupBy(g => g.name).Select(c => c.Key + (c.Count() > 1 ? " x" + c.Count() : ""));
+		Console.WriteLine("clones: " + string.Join(", ", clones));
+		foreach (GameObject g in Host.Objects.Where(OnScreen))
 		{
 			Transform t = g.transform;
-			if (Scenes.Panels.Contains(g) && t.localScale.x != 0)
+			if (Scenes.Panels.Contains(g))
 				Console.WriteLine("panel " + g.name + (t.localScale.x != 1 ? " scale " + t.localScale : "") + (t.localPosition.x != 0 || t.localPosition.y != 0 ? " at " + t.localPosition : ""));
 			Text text = g.GetComponent<Text>();
-			if (text != null && text.enabled && text.text != "") Console.WriteLine("text " + g.name + ": " + text.text);
+			if (text != null && text.enabled && text.text != "") Console.WriteLine("text " + g.name + ": " + text.text + (text.color.g == 0 ? " (red)" : ""));
+			if (t is RectTransform rect && (rect.anchoredPosition.x != 0 || rect.anchoredPosition.y != 0)) Console.WriteLine("placed " + g.name + ": anchor " + rect.anchorMin + ", at " + rect.anchoredPosition);
 			Image image = g.GetComponent<Image>();
 			if (image != null && (image.sprite || image.fillAmount != 1)) Console.WriteLine("image " + g.name + ":" + (image.sprite ? " " + image.sprite.name : "") + (image.fillAmount != 1 ? " fill " + image.fillAmount : ""));
 			RawImage raw = g.GetComponent<RawImage>();

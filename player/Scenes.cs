@@ -83,10 +83,11 @@ public static class Scenes
 		game.acceleration.volume = 0f;
 		for (int i = 0; i < game.luckyBoxes.Length; i++)
 		{
-			game.luckyBoxes[i].transform.parent = Child("LuckyBoxHolder" + i, game.transform).transform;
+			game.luckyBoxes[i].transform.parent = Child("LuckyBoxHolder" + i, game.luckyPanel.transform).transform;
 			game.luckyBoxes[i].transform.localPosition = new Vector3(300 * i - 600, 0, 0);
 		}
 		game.luckyPanel.transform.localPosition = new Vector3(2500, 0, 0);
+		game.titeLuckyPanel.transform.parent = game.bottomTextLuckyPanel.transform.parent = game.luckyPanel.transform;
 		game.bottomContent.transform.localPosition = new Vector3(0, -850, 0);
 
 		GearManager gear = new GameObject("GearManager").AddComponent<GearManager>();
