@@ -1059,7 +1059,7 @@ public class Menu : MonoBehaviour
         if (_itemNo == 2)
         {
             //unlock level
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i <= 20; i++)
             {
                 GameData.UnlockLevel(i, 1);
                 GameData.UnlockLevel(i, 2);
