@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -12,6 +16,17 @@ using Xunit;
 [Collection("game")]
 public abstract class GameTest : IDisposable
 {
+	// The game's static fields as at the start of the process, before any game code ran.
+	static readonly List<KeyValuePair<FieldInfo, object>> statics = typeof(GameManager).Assembly.GetTypes()
+		.SelectMany(type =>
+		{
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+			return type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+		})
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)))
+		.ToList();
+
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 
@@ -27,8 +42,7 @@ public abstract class GameTest : IDisposable
 	protected static void Start(string prefsFile)
 	{
 		Host.Reset(prefsFile, 1);
-		foreach (Type type in typeof(GameManager).Assembly.GetTypes())
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+		foreach (KeyValuePair<FieldInfo, object> field in statics) field.Key.SetValue(null, field.Value);
 		Scenes.Register();
 		Host.Load("Splash");
 	}
