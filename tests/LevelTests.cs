@@ -263,6 +263,21 @@ public class LevelTests : GameTest
 		Assert.Equal("Menu", Host.Scene);
 	}
 
+	// The level-completed page's rate, retry and home.
+	[Fact]
+	public void CompletedPageRateRetryAndHome()
+	{
+		ToMenu();
+		ToLevel(1);
+		Do("enter Car(Clone) Finish\nwait 2\ntap GameManager.OnRateByWin");
+		Assert.Contains("[url] market://details?id=" + Application.identifier, Said());
+		GameManager first = Game;
+		Do("tap GameManager.OnRetryCom\nwait 5");
+		Assert.NotSame(first, Game);
+		Do("enter Car(Clone) Finish\nwait 2\ntap GameManager.OnHomeCom\nwait 7");
+		Assert.Equal("Menu", Host.Scene);
+	}
+
 	// Job 15: pause mutes and stops time with the banner up; resume, retry and home.
 	[Fact]
 	public void PauseResumeRetryAndHome()
