@@ -30,10 +30,18 @@ public abstract class GameTest : IDisposable
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 
+	protected readonly string prefsFile;
+
 	protected GameTest() : this(null) { }
 
-	protected GameTest(string prefsFile)
+	// prefsName: a prefs file of the test's own, empty at first, for a test that starts twice.
+	protected GameTest(string prefsName)
 	{
+		if (prefsName != null)
+		{
+			prefsFile = Path.Combine(Path.GetTempPath(), "carparking-" + prefsName + ".json");
+			File.Delete(prefsFile);
+		}
 		Console.SetOut(output);
 		Start(prefsFile);
 	}

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -233,15 +232,7 @@ public class MenuTests : GameTest
 
 public class SettingsTests : GameTest
 {
-	static readonly string prefs = Path.Combine(Path.GetTempPath(), "carparking-settings-test.json");
-
-	public SettingsTests() : base(Fresh()) { }
-
-	static string Fresh()
-	{
-		File.Delete(prefs);
-		return prefs;
-	}
+	public SettingsTests() : base("settings") { }
 
 	// Job 8: sound off is stored and applied at the next start; the daily reward schedules a
 	// reminder; the control layout places the brake and sets which controls work.
@@ -253,7 +244,7 @@ public class SettingsTests : GameTest
 		Assert.Equal(0, AudioListener.volume);
 		Assert.Contains("Today Reward is Available", Said());
 
-		Start(prefs);
+		Start(prefsFile);
 		ToMenu();
 		Assert.Equal(0, AudioListener.volume);
 		Assert.Equal("OffTexture", Find("SoundButton").GetComponent<Image>().sprite.name);

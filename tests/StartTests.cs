@@ -1,18 +1,9 @@
-using System.IO;
 using StandIn;
 using Xunit;
 
 public class StartTests : GameTest
 {
-	static readonly string prefs = Path.Combine(Path.GetTempPath(), "carparking-start-test.json");
-
-	public StartTests() : base(Fresh()) { }
-
-	static string Fresh()
-	{
-		File.Delete(prefs);
-		return prefs;
-	}
+	public StartTests() : base("start") { }
 
 	// Job 1: the splash for 4 s, then the sign-in page until the sign-in bonus was taken (a guest is
 	// asked again on the next start), then the menu, from the stored prefs.
@@ -24,13 +15,13 @@ public class StartTests : GameTest
 		Do("wait 0.2\ntap SignInPage.OnGuest\nwait 0.5");
 		Assert.Equal("Menu", Host.Scene);
 
-		Start(prefs);
+		Start(prefsFile);
 		Do("wait 4.1");
 		Assert.Equal("SignInPage", Host.Scene);
 		Do("tap SignInPage.onSigIn\nwait 0.5");
 		Assert.Equal("Menu", Host.Scene);
 
-		Start(prefs);
+		Start(prefsFile);
 		Do("wait 4.1");
 		Assert.Equal("Menu", Host.Scene);
 	}
