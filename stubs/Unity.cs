@@ -44,7 +44,6 @@ namespace UnityEngine
 			g.kept = true;
 		}
 
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -230,8 +229,7 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture.name }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = texture.name }; }
 	}
 
 	public class Material : Object { }
@@ -562,7 +560,7 @@ namespace StandIn
 		}
 
 		// Results of the plug-in stand-ins arrive on a later frame, as the real services' do.
-		public static void Later(Action action) { later.Add(action); }
+		internal static void Later(Action action) { later.Add(action); }
 
 		public static void Press(KeyCode key) { keys.Add(key); Frame(); }
 
