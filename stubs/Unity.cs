@@ -601,13 +601,16 @@ namespace StandIn
 			later = new List<Action>();
 			foreach (Action a in due) Guard(a);
 
+			// The last pass ran no Start, so its list of scripts still stands for Update.
+			IEnumerable<MonoBehaviour> live = null;
 			for (bool started = true; started;)
 			{
 				started = false;
-				foreach (MonoBehaviour b in Behaviours())
+				live = Behaviours();
+				foreach (MonoBehaviour b in live)
 					if (b && !b.started && b.enabled) { b.started = started = true; Invoke(b, "Start", null); }
 			}
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in live)
 				if (b.started && b.enabled && b && b.gameObject.activeInHierarchy) Invoke(b, "Update", null);
 
 			foreach (KeyValuePair<GameObject, GameObject> p in touching.ToArray())
