@@ -75,7 +75,8 @@ public static class Commands
 	// The Button on that object, running the listeners that the code added.
 	static void Click(string name)
 	{
-		Button button = Find(name) ? Find(name).GetComponent<Button>() : null;
+		GameObject target = Find(name);
+		Button button = target ? target.GetComponent<Button>() : null;
 		if (button == null) Console.WriteLine("no button " + name);
 		else if (!button.interactable) Console.WriteLine(name + " is disabled");
 		else Host.Guard(button.onClick.Invoke);
