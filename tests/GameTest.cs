@@ -89,9 +89,11 @@ public abstract class GameTest : IDisposable
 		Do("tap Menu.OnPlayAtMenu\nwait 1\nclick Level" + level + "\nwait 1\ntap Menu.OnPlayAt_Player\nwait 5");
 	}
 
-	// The car in all three parking zones.
-	protected static void InZones()
+	// Parked after about `driving` seconds of play: the car in all three zones, then the lever
+	// to D and to P.
+	protected static void ParkAfter(float driving)
 	{
-		Do("enter colBody ParkFront\nenter colBody ParkBack\nenter colBody ParkMiddle\nwait 0.1");
+		Do("wait " + driving + "\nenter colBody ParkFront\nenter colBody ParkBack\nenter colBody ParkMiddle\nwait 0.1");
+		Do("tap GearManager.OnDrive\nwait 0.3\ntap GearManager.OnParkPadal");
 	}
 }

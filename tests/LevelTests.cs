@@ -9,14 +9,6 @@ public class LevelTests : GameTest
 	static GameManager Game { get { return GameManager.instance; } }
 	static float Scale(GameObject g) { return g.transform.localScale.x; }
 
-	// Into level 1 and parked (lever to D, then P) after about `driving` seconds of play.
-	static void ParkAfter(float driving)
-	{
-		Do("wait " + driving);
-		InZones();
-		Do("tap GearManager.OnDrive\nwait 0.3\ntap GearManager.OnParkPadal");
-	}
-
 	// Job 9: the chosen level and car at the level's start point, the skybox by level parity, the
 	// camera on the car, and the path camera starting the timer and the controls.
 	[Fact]

@@ -15,8 +15,8 @@ public class ServicesTests : GameTest
 		Do("wait 4.1\ntap SignInPage.onSigIn\nwait 1.5\ntap Menu.OnLeaderBoard\nwait 0.1");
 		Assert.Contains("not found in leader boards list", Said());
 		ToLevel(1);
-		InZones();
-		Do("tap GearManager.OnDrive\nwait 0.3\ntap GearManager.OnParkPadal\nwait 16");
+		ParkAfter(0);
+		Do("wait 16");
 		Said();
 		Do("tap GameManager.OnLeaderBoard\nwait 0.1\ntap GameManager.OnAchievements");
 		string said = Said();
