@@ -6,6 +6,8 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
+	public MenuTests() : base("menu") { }
+
 	static Menu Menu { get { return Menu.instance; } }
 	static float Scale(GameObject g) { return g.transform.localScale.x; }
 	static float X(GameObject g) { return g.transform.localPosition.x; }
@@ -150,8 +152,8 @@ public class MenuTests : GameTest
 		Assert.Contains("[toast] Already Purchased", Said());
 	}
 
-	// Job 7: a video for 500 coins, the WhatsApp shares once each, Facebook, the page, rate and
-	// more games.
+	// Job 7: a video for 500 coins, the WhatsApp shares once each (a quick return asks again, the
+	// next pays), Facebook, the page, rate and more games.
 	[Fact]
 	public void FreeCoinsAndSocial()
 	{
@@ -165,6 +167,14 @@ public class MenuTests : GameTest
 		Assert.Equal(1700, Coins);
 		Assert.Contains("Already Rewarded for sharing", Said());
 
+		Start(null);
+		ToMenu();
+		Do("tap JAllCalls.WhatsAppGroupShareToGetCoins\naway 1");
+		Assert.Contains("Must Share With Group, Try Again", Said());
+		Assert.Equal(0, Coins);
+		Do("tap JAllCalls.WhatsAppGroupShareToGetCoins\naway 1");
+		Assert.Equal(1000, Coins);
+
 		Do("tap Menu.SignInFacebook\nwait 0.2\ntap Menu.OnShare\ntap JAllCalls.GetUserData\ntap JAllCalls.LoadFriendsApps\ntap JAllCalls.OnInviteFriends\nwait 0.2");
 		Do("tap JAllCalls.LikeFBPage\ntap Menu.OnRate\ntap Menu.OnMoreGame");
 		string said = Said();
@@ -172,15 +182,21 @@ public class MenuTests : GameTest
 			Assert.Contains(line, said);
 	}
 
-	// Subscribing on YouTube pays 1,000 after 3 s away; a quick return asks again, and a second
+	// The menu offers the subscribe entry until the channel is subscribed and the free-credit entry
+	// from then on. Subscribing pays 1,000 after 3 s away; a quick return asks again, and a second
 	// quick return marks the channel without coins.
 	[Fact]
 	public void YouTubeSubscribeNeedsThreeSecondsAway()
 	{
 		ToMenu();
+		Assert.NotNull(Find("youtubeSubs_LS"));
 		Do("tap Menu.YouTubeScribeClick\naway 3");
 		Assert.Equal(1000, Coins);
 		Assert.True(JAllCalls.IsSubscribeChannel());
+
+		Start(prefsFile);
+		ToMenu();
+		Assert.NotNull(Find("freecredit_LS"));
 
 		Start(null);
 		ToMenu();

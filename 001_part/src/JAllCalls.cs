@@ -422,6 +422,7 @@ public class JAllCalls : MonoBehaviour
 			return;
 		}
 
+		nativeOutTime = Time.time;
 		freeCreditType = "WhatsAppNormal" ;
 		OnWhatsAppShare();
 	} 
@@ -434,6 +435,7 @@ public class JAllCalls : MonoBehaviour
 			return;
 		}
 
+		nativeOutTime = Time.time;
 		freeCreditType = "WhatsAppGroup" ;
 		OnWhatsAppShare();
 	} 

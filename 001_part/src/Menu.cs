@@ -167,6 +167,7 @@ public class Menu : MonoBehaviour
         currentPlayerIndex = GameData.GetVehicleNo();
         SetCarIndex();
         SetCarMode();
+        SetAvailablityList();
 
         HideBanner();
         HideGPlus();
