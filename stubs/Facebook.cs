@@ -1,7 +1,8 @@
 // Stand-in for the Facebook plug-in (SPFacebook, FB_*) and Android Native's share sheet
 // (AndroidSocialGate): init, login, user data, friends (none here), invites and feed posts answer
-// through the plug-in's events on a later frame, each printing what was sent. Profile pictures are
-// blank placeholders.
+// through the plug-in's events on a later frame, each printing what was sent. The login, invite and
+// feed dialogs take the focus when they open and give it back when they answer. Profile pictures
+// are blank placeholders.
 using System;
 using System.Collections.Generic;
 using StandIn;
@@ -66,9 +67,20 @@ public class SPFacebook
 		});
 	}
 
+	// A dialog of the plug-in: it has the focus until it answers on a later frame.
+	static void Dialog(Action answer)
+	{
+		if (OnFocusChangedAction != null) OnFocusChangedAction(false);
+		Host.Later(() =>
+		{
+			if (OnFocusChangedAction != null) OnFocusChangedAction(true);
+			answer();
+		});
+	}
+
 	public void Login()
 	{
-		Host.Later(() =>
+		Dialog(() =>
 		{
 			IsLoggedIn = true;
 			userInfo = new FB_UserInfo();
@@ -106,12 +118,12 @@ public class SPFacebook
 	{
 		Console.WriteLine("[facebook] invite sent: " + title + " - " + message);
 		string id = "request" + ++requests;
-		Host.Later(() => { if (OnAppRequestCompleteAction != null) OnAppRequestCompleteAction(new FB_AppRequestResult { IsSucceeded = true, ReuqestId = id }); });
+		Dialog(() => { if (OnAppRequestCompleteAction != null) OnAppRequestCompleteAction(new FB_AppRequestResult { IsSucceeded = true, ReuqestId = id }); });
 	}
 
 	public void FeedShare(string toId, string link, string linkName, string linkCaption, string linkDescription, string picture, string actionName, string actionLink, string reference)
 	{
-		Console.WriteLine("[facebook] posted: " + linkName + ", " + link + ", picture " + picture);
+		Dialog(() => Console.WriteLine("[facebook] posted: " + linkName + ", " + link + ", picture " + picture));
 	}
 }
 

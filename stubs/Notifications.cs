@@ -1,8 +1,9 @@
 // Stand-in for Android Native's toast, dialog and push (GCM) classes, Ultimate Mobile's local
 // notifications and OneSignal push: they print what they show; local notifications are kept with
-// increasing ids until cancelled one by one or all.
+// increasing ids until cancelled one by one or all, and, as on a phone, from one start to the next.
 using System;
 using System.Collections.Generic;
+using StandIn;
 
 namespace OneSignalPush.MiniJSON
 {
@@ -31,24 +32,36 @@ public class GoogleCloudMessageService
 
 public class UM_NotificationController
 {
-	readonly SortedDictionary<int, string> scheduled = new SortedDictionary<int, string>();
-	int lastId;
+	class Kept
+	{
+		public SortedDictionary<int, string> Scheduled { get; set; } = new SortedDictionary<int, string>();
+		public int LastId { get; set; }
+	}
+
+	readonly Kept kept = Host.Restore<Kept>("notifications");
 
 	public static UM_NotificationController Instance { get; private set; } = new UM_NotificationController();
 	internal static void Reset() { Instance = new UM_NotificationController(); }
 
 	public int ScheduleLocalNotification(string title, string message, int seconds)
 	{
-		scheduled[++lastId] = message;
-		Console.WriteLine("[notify] #" + lastId + " in " + seconds + " s: " + message);
-		return lastId;
+		kept.Scheduled[++kept.LastId] = message;
+		Host.Keep("notifications", kept);
+		Console.WriteLine("[notify] #" + kept.LastId + " in " + seconds + " s: " + message);
+		return kept.LastId;
 	}
 
-	public void CancelLocalNotification(int id) { if (scheduled.Remove(id)) Console.WriteLine("[notify] #" + id + " cancelled"); }
+	public void CancelLocalNotification(int id)
+	{
+		if (!kept.Scheduled.Remove(id)) return;
+		Host.Keep("notifications", kept);
+		Console.WriteLine("[notify] #" + id + " cancelled");
+	}
 
 	public void CancelAllLocalNotifications()
 	{
-		scheduled.Clear();
+		kept.Scheduled.Clear();
+		Host.Keep("notifications", kept);
 		Console.WriteLine("[notify] all cancelled");
 	}
 

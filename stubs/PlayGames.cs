@@ -1,6 +1,7 @@
 // Stand-in for Android Native's Google Play Games services: sign-in, leaderboards (the best score
 // submitted is kept per board) and achievements (kept until reset); results arrive on a later frame.
-// Scores and achievements count only while signed in, as with the real service.
+// Scores and achievements count only while signed in, and are kept from one start to the next, as
+// with the real service.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,12 +77,18 @@ public class GPLeaderBoard
 
 public class GooglePlayManager
 {
-	readonly Dictionary<string, GPLeaderBoard> boards = new Dictionary<string, GPLeaderBoard>();
+	class Kept
+	{
+		public Dictionary<string, long> Best { get; set; } = new Dictionary<string, long>();
+		public List<string> Unlocked { get; set; } = new List<string>();
+	}
+
+	readonly Kept kept = Host.Restore<Kept>("games");
 
 	public static GooglePlayManager Instance { get; private set; } = new GooglePlayManager();
 	public static event Action<GooglePlayResult> ActionLeaderboardsLoaded;
 	public static event Action<GooglePlayResult> ActionAchievementsLoaded;
-	public List<GPAchievement> Achievements { get; } = new List<GPAchievement>();
+	public List<GPAchievement> Achievements { get { return kept.Unlocked.Select(id => new GPAchievement { Id = id }).ToList(); } }
 
 	internal static void Reset()
 	{
@@ -93,12 +100,12 @@ public class GooglePlayManager
 	public void SubmitScoreById(string leaderboardId, long score)
 	{
 		if (!GooglePlayConnection.connected) return;
-		if (!boards.TryGetValue(leaderboardId, out GPLeaderBoard board)) boards[leaderboardId] = board = new GPLeaderBoard();
-		board.best = Math.Max(board.best, score);
+		kept.Best[leaderboardId] = Math.Max(kept.Best.GetValueOrDefault(leaderboardId), score);
+		Host.Keep("games", kept);
 		Console.WriteLine("[games] score " + score + " submitted to " + leaderboardId);
 	}
 
-	public GPLeaderBoard GetLeaderBoard(string leaderboardId) { return boards.TryGetValue(leaderboardId, out GPLeaderBoard board) ? board : null; }
+	public GPLeaderBoard GetLeaderBoard(string leaderboardId) { return kept.Best.TryGetValue(leaderboardId, out long best) ? new GPLeaderBoard { best = best } : null; }
 
 	public void ShowLeaderBoardsUI()
 	{
@@ -108,16 +115,18 @@ public class GooglePlayManager
 
 	public void UnlockAchievementById(string achievementId)
 	{
-		if (!GooglePlayConnection.connected || Achievements.Any(a => a.Id == achievementId)) return;
-		Achievements.Add(new GPAchievement { Id = achievementId });
+		if (!GooglePlayConnection.connected || kept.Unlocked.Contains(achievementId)) return;
+		kept.Unlocked.Add(achievementId);
+		Host.Keep("games", kept);
 		Console.WriteLine("[games] achievement unlocked: " + achievementId);
 	}
 
-	public void ShowAchievementsUI() { Console.WriteLine("[games] achievements: " + string.Join(", ", Achievements.Select(a => a.Id))); }
+	public void ShowAchievementsUI() { Console.WriteLine("[games] achievements: " + string.Join(", ", kept.Unlocked)); }
 
 	public void ResetAllAchievements()
 	{
-		Achievements.Clear();
+		kept.Unlocked.Clear();
+		Host.Keep("games", kept);
 		Console.WriteLine("[games] achievements reset");
 	}
 }

@@ -501,6 +501,7 @@ namespace StandIn
 		static readonly List<KeyValuePair<GameObject, GameObject>> touching = new List<KeyValuePair<GameObject, GameObject>>();
 		static List<Action> later = new List<Action>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static string prefsFile;
 
 		internal sealed class Call
 		{
@@ -510,9 +511,11 @@ namespace StandIn
 			internal Call(MonoBehaviour target, string method, double due) { this.target = target; this.method = method; this.due = due; }
 		}
 
-		// A fresh engine and fresh plug-in stand-ins; prefsFile null keeps the prefs in memory only.
+		// A fresh engine and fresh plug-in stand-ins; prefsFile null keeps the prefs, and what the
+		// stand-ins keep, in memory only.
 		public static void Reset(string prefsFile, int seed)
 		{
+			Host.prefsFile = prefsFile;
 			foreach (GameObject g in objects.ToArray()) Kill(g);
 			objects.Clear(); scenes.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			keys.Clear(); touching.Clear(); later.Clear(); Errors.Clear(); Resources.loaded.Clear();
@@ -557,6 +560,19 @@ namespace StandIn
 			g.inScene = false;
 			objects.Remove(g);
 			foreach (Transform child in g.transform.children) Unlist(child.gameObject);
+		}
+
+		// What a stand-in keeps between starts, as the phone or the service does: a file beside the
+		// prefs file ("prefs.json" keeps "prefs.notifications.json").
+		internal static T Restore<T>(string name) where T : new()
+		{
+			string file = prefsFile == null ? null : Path.ChangeExtension(prefsFile, name + ".json");
+			return file != null && File.Exists(file) ? JsonSerializer.Deserialize<T>(File.ReadAllText(file)) : new T();
+		}
+
+		internal static void Keep<T>(string name, T state)
+		{
+			if (prefsFile != null) File.WriteAllText(Path.ChangeExtension(prefsFile, name + ".json"), JsonSerializer.Serialize(state));
 		}
 
 		// Results of the plug-in stand-ins arrive on a later frame, as the real services' do.

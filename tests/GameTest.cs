@@ -34,13 +34,14 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest() : this(null) { }
 
-	// prefsName: a prefs file of the test's own, empty at first, for a test that starts twice.
+	// prefsName: a prefs file of the test's own, with what the stand-ins keep beside it, empty at
+	// first, for a test that starts twice.
 	protected GameTest(string prefsName)
 	{
 		if (prefsName != null)
 		{
 			prefsFile = Path.Combine(Path.GetTempPath(), "carparking-" + prefsName + ".json");
-			File.Delete(prefsFile);
+			foreach (string file in Directory.GetFiles(Path.GetTempPath(), "carparking-" + prefsName + ".*")) File.Delete(file);
 		}
 		Console.SetOut(output);
 		Start(prefsFile);

@@ -153,7 +153,7 @@ public class MenuTests : GameTest
 	}
 
 	// Job 7: a video for 500 coins, the WhatsApp shares once each (a quick return asks again, the
-	// next pays), Facebook, the page, rate and more games.
+	// next pays), Facebook (game time stops while its dialog is up), the page, rate and more games.
 	[Fact]
 	public void FreeCoinsAndSocial()
 	{
@@ -175,7 +175,11 @@ public class MenuTests : GameTest
 		Do("tap JAllCalls.WhatsAppGroupShareToGetCoins\naway 1");
 		Assert.Equal(1000, Coins);
 
-		Do("tap Menu.SignInFacebook\nwait 0.2\ntap Menu.OnShare\ntap JAllCalls.GetUserData\ntap JAllCalls.LoadFriendsApps\ntap JAllCalls.OnInviteFriends\nwait 0.2");
+		Do("tap Menu.SignInFacebook");
+		Assert.Equal(0f, Time.timeScale);
+		Do("wait 0.2");
+		Assert.Equal(1f, Time.timeScale);
+		Do("tap Menu.OnShare\ntap JAllCalls.GetUserData\ntap JAllCalls.LoadFriendsApps\ntap JAllCalls.OnInviteFriends\nwait 0.2");
 		Do("tap JAllCalls.LikeFBPage\ntap Menu.OnRate\ntap Menu.OnMoreGame");
 		string said = Said();
 		foreach (string line in new[] { "[facebook] logged in", "[facebook] posted: Car Parking", "feature.jpg", "[facebook] user data loaded", "[facebook] friends loaded: 0", "[facebook] invite sent", "[url] https://www.facebook.com/", "[url] market://details?id=", "[url] " + ZalviLin.moreGameUrlAndroid })

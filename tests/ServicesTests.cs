@@ -7,8 +7,10 @@ using Xunit;
 
 public class ServicesTests : GameTest
 {
-	// Job 17: the leaderboard shows the player's score once there is one, the achievements, and
-	// signing out (the next request signs in again).
+	public ServicesTests() : base("services") { }
+
+	// Job 17: the leaderboard shows the player's score once there is one, also after a new start,
+	// the achievements, and signing out (the next request signs in again).
 	[Fact]
 	public void PlayGamesLeaderboardAchievementsAndSignOut()
 	{
@@ -18,28 +20,31 @@ public class ServicesTests : GameTest
 		ParkAfter(0);
 		Do("wait 16");
 		Said();
-		Do("tap GameManager.OnLeaderBoard\nwait 0.1\ntap GameManager.OnAchievements");
+		Do("tap GameManager.OnAchievements");
+		Assert.Contains("[games] achievements: " + ZalviLin.googleAchievementIDs[1], Said());
+
+		Start(prefsFile);
+		Do("wait 5.6\ntap Menu.OnLeaderBoard\nwait 0.1\ntap Menu.OnLeaderBoard\nwait 0.1");
+		Assert.Contains("[dialog] " + ZalviLin.googleLeaderBoardAndroidName + "  score: 240", Said());
+		Do("tap JAllCalls.SignOutGoogle\ntap Menu.OnAchievements\nwait 0.1");
 		string said = Said();
-		Assert.Contains("[dialog] " + ZalviLin.googleLeaderBoardAndroidName + "  score: 240", said);
-		Assert.Contains("[games] achievements: " + ZalviLin.googleAchievementIDs[1], said);
-		Do("tap JAllCalls.SignOutGoogle\ntap GameManager.OnAchievements\nwait 0.1");
-		Assert.Contains("[games] signed out", said = Said());
+		Assert.Contains("[games] signed out", said);
 		Assert.Contains("[games] signed in", said);
 	}
 
-	// Job 18: at start old reminders are cleared, the VIP and car session reminders follow the
-	// ads' start, then the four fresh reminders.
+	// Job 18: at start the reminders of the start before are cleared, the VIP and car session
+	// reminders follow the ads' start, then the four fresh reminders.
 	[Fact]
 	public void RemindersAtStart()
 	{
-		UM_NotificationController.Instance.ScheduleLocalNotification("old", "an old reminder", 60);
+		Do("wait 1");
 		Said();
+		Start(prefsFile);
 		Do("wait 1");
 		string said = Said();
-		int cleared = said.IndexOf("[notify] #1 cancelled"), car = said.IndexOf("Bonus Car Session"), vip = said.IndexOf("VIP Session");
-		int fresh = said.IndexOf("Are You Ready To Try"), last = said.IndexOf("More Friends are waiting");
+		int cleared = said.IndexOf("[notify] #6 cancelled"), car = said.IndexOf("[notify] #7 in 28800 s: Bonus Car Session"), vip = said.IndexOf("VIP Session");
+		int fresh = said.IndexOf("Are You Ready To Try"), last = said.IndexOf("[notify] #12 in 234000 s: More Friends are waiting");
 		Assert.True(cleared >= 0 && cleared < car && car < vip && vip < fresh && fresh < last);
-		Assert.Equal(7, said.Split("[notify] #").Length - 1);
 	}
 
 	// Job 19: a banner on the loading page and on pause, interstitials between pages; once ads are
