@@ -108,7 +108,7 @@ public static class Commands
 			if (text != null && text.enabled && text.text != "") Console.WriteLine("text " + g.name + ": " + text.text + (text.color.g == 0 ? " (red)" : ""));
 			if (t is RectTransform rect && (rect.anchoredPosition.x != 0 || rect.anchoredPosition.y != 0)) Console.WriteLine("placed " + g.name + ": anchor " + rect.anchorMin + ", at " + rect.anchoredPosition);
 			Image image = g.GetComponent<Image>();
-			if (image != null && (image.sprite || image.fillAmount != 1)) Console.WriteLine("image " + g.name + ":" + (image.sprite ? " " + image.sprite.name : "") + (image.fillAmount != 1 ? " fill " + image.fillAmount : ""));
+			if (image != null && image.enabled) Console.WriteLine("image " + g.name + (image.sprite || image.fillAmount != 1 ? ":" : "") + (image.sprite ? " " + image.sprite.name : "") + (image.fillAmount != 1 ? " fill " + image.fillAmount : ""));
 			RawImage raw = g.GetComponent<RawImage>();
 			if (raw != null && raw.texture) Console.WriteLine("image " + g.name + ": " + raw.texture.name);
 			Button button = g.GetComponent<Button>();

@@ -21,6 +21,9 @@ public static class Scenes
 		Host.AddScene("SignInPage", () => Fill(new GameObject("SignInPage").AddComponent<SignInPage>()));
 		Host.AddScene("Menu", BuildMenu);
 		Host.AddScene("InGame", BuildInGame);
+		// The one-shot sounds the game spawns remove themselves after 2 s, as the fire effect does.
+		foreach (string sound in new[] { "ButtonClick", "BeapSound", "CoinSound", "ButtonIn", "ButtonOut", "PickUp" })
+			((GameObject)Resources.Load(sound)).AddComponent<DestroyInSec>();
 	}
 
 	static void BuildSplash()
@@ -43,7 +46,9 @@ public static class Scenes
 		menu.storePage.transform.localPosition = new Vector3(2500, 0, 0);
 		menu.levelSelectPage.transform.localPosition = new Vector3(7000, 0, 0);
 		menu.topBa_Playerr.transform.localPosition = new Vector3(0, 850, 0);
-		Fill(new GameObject("PopUp").AddComponent<PopUpManager>(), "", "", "buttons:3");
+		menu.priceText.transform.parent = menu.watchToUnlockCarNText.transform.parent = menu.lockItem.transform;
+		menu.loadingMsg.transform.parent = menu.loadingPage.transform;
+		PopUp();
 		for (int i = 1; i <= 20; i++)
 		{
 			GameObject level = new GameObject("Level" + i);
@@ -89,6 +94,10 @@ public static class Scenes
 		game.luckyPanel.transform.localPosition = new Vector3(2500, 0, 0);
 		game.titeLuckyPanel.transform.parent = game.bottomTextLuckyPanel.transform.parent = game.luckyPanel.transform;
 		game.bottomContent.transform.localPosition = new Vector3(0, -850, 0);
+		foreach (Text text in new[] { game.scoreTxt, game.scoreBorderTxt, game.levelbestTxt, game.levelbestborderTxt, game.totalTxt, game.totalborderTxt })
+			text.transform.parent = game.LevelCompletedPanel.transform;
+		game.textForBetterThenNExtTime.transform.parent = game.luckyPanel.transform;
+		game.parkingImage.gameObject.SetActive(false);
 
 		GearManager gear = new GameObject("GearManager").AddComponent<GearManager>();
 		gear.pointD = At("pointD", gear.transform, new Vector3(0, 100, 0));
@@ -98,7 +107,7 @@ public static class Scenes
 		Fill(gear, "gearObj");
 		gear.gearObj.transform.localPosition = gear.pointD.transform.localPosition;
 		new GameObject("PathCamera").AddComponent<PathCamera>();
-		Fill(new GameObject("PopUp").AddComponent<PopUpManager>(), "", "", "buttons:3");
+		PopUp();
 		Fill(Ui<SoundOnOff>("SoundButton", game.pausePanel));
 		Fill(Ui<VipBonusImage>("VipBadge", null));
 		GameObject random = new GameObject("RandomAnimator");
@@ -128,6 +137,15 @@ public static class Scenes
 		Trigger<OnFinished>("Finish", new Vector3(300, 0, 0));
 		Trigger<Collider>("Obstacle1", new Vector3(150, 0, 0)).tag = "Obstacle";
 		Trigger<Collider>("SavePoint1", new Vector3(100, 0, 0)).tag = "SavePoint";
+	}
+
+	// The popup, its message and buttons in its panel.
+	static void PopUp()
+	{
+		PopUpManager popUp = new GameObject("PopUp").AddComponent<PopUpManager>();
+		Fill(popUp, "", "", "buttons:3");
+		popUp.messageText.transform.parent = popUp.popUpPanel.transform;
+		foreach (GameObject button in popUp.buttons) button.transform.parent = popUp.popUpPanel.transform;
 	}
 
 	static GameObject MainCamera()
