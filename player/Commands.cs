@@ -91,7 +91,7 @@ public static class Commands
 
 	static GameObject Find(string name) { return GameObject.Find(name); }
 
-	// The screen: the clones the game made, each placeholder panel on it, text, picture, disabled button, animator, sound,
+	// The screen: the clones the game made, each placeholder panel on it, text, image, disabled button, animator, sound,
 	// and where the camera and the AI cars are headed.
 	static void Show()
 	{
