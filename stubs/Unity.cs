@@ -566,14 +566,17 @@ namespace StandIn
 		// prefs file ("prefs.json" keeps "prefs.notifications.json").
 		internal static T Restore<T>(string name) where T : new()
 		{
-			string file = prefsFile == null ? null : Path.ChangeExtension(prefsFile, name + ".json");
+			string file = KeptFile(name);
 			return file != null && File.Exists(file) ? JsonSerializer.Deserialize<T>(File.ReadAllText(file)) : new T();
 		}
 
 		internal static void Keep<T>(string name, T state)
 		{
-			if (prefsFile != null) File.WriteAllText(Path.ChangeExtension(prefsFile, name + ".json"), JsonSerializer.Serialize(state));
+			string file = KeptFile(name);
+			if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(state));
 		}
+
+		static string KeptFile(string name) { return prefsFile == null ? null : Path.ChangeExtension(prefsFile, name + ".json"); }
 
 		// Results of the plug-in stand-ins arrive on a later frame, as the real services' do.
 		internal static void Later(Action action) { later.Add(action); }
