@@ -1,6 +1,6 @@
 // Stand-in for the AppLovin SDK: its interstitial and rewarded video load on a later frame; a shown
-// rewarded video sends its events by name to the listener object and then needs a reload. Tests can
-// make it not ready.
+// rewarded video, watched to the end, sends its events by name to the listener object (shown,
+// reward approved, hidden) and then needs a reload. Tests can make it not ready.
 using System;
 using StandIn;
 using UnityEngine;
@@ -47,6 +47,7 @@ public static class AppLovin
 		Host.Later(() =>
 		{
 			Send("DISPLAYEDREWARDED");
+			Send("REWARDAPPROVEDINFO|1|coins");
 			Send("HIDDENREWARDED");
 		});
 	}

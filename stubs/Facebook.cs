@@ -2,7 +2,7 @@
 // (AndroidSocialGate): init, login, user data, friends (none here), invites and feed posts answer
 // through the plug-in's events on a later frame, each printing what was sent. The login, invite and
 // feed dialogs take the focus when they open and give it back when they answer. Profile pictures
-// are blank placeholders.
+// are blank placeholders, each size there only once its load has finished on a later frame.
 using System;
 using System.Collections.Generic;
 using StandIn;
@@ -24,8 +24,20 @@ public class FB_AppRequestResult
 
 public class FB_UserInfo
 {
-	public void LoadProfileImage(FB_ProfileImageSize size) { }
-	public Texture2D GetProfileImage(FB_ProfileImageSize size) { return size == FB_ProfileImageSize.large ? new Texture2D(200, 200) : new Texture2D(50, 50); }
+	readonly Dictionary<FB_ProfileImageSize, Texture2D> images = new Dictionary<FB_ProfileImageSize, Texture2D>();
+
+	public event Action<FB_UserInfo> OnProfileImageLoaded;
+
+	public void LoadProfileImage(FB_ProfileImageSize size)
+	{
+		Host.Later(() =>
+		{
+			images[size] = size == FB_ProfileImageSize.large ? new Texture2D(200, 200) : new Texture2D(50, 50);
+			if (OnProfileImageLoaded != null) OnProfileImageLoaded(this);
+		});
+	}
+
+	public Texture2D GetProfileImage(FB_ProfileImageSize size) { return images.TryGetValue(size, out Texture2D image) ? image : null; }
 }
 
 public class SPFacebook

@@ -32,6 +32,9 @@ namespace Heyzap
 
 		public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
 
+		// The game never fetches a rewarded video, so none is ever there to show.
+		public static bool IsAvailable(string tag) { return false; }
+
 		public static void ShowWithOptions(HZIncentivizedShowOptions options)
 		{
 			Console.WriteLine("[ad] Heyzap rewarded video");

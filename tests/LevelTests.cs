@@ -137,7 +137,8 @@ public class LevelTests : GameTest
 		Assert.True(Game.LevelCompletedPanel.activeSelf);
 	}
 
-	// Parking needs all three zones; leaving one cancels the fill. The finish line completes.
+	// Parking needs all three zones; leaving one cancels the fill, also after P was chosen twice.
+	// The finish line completes.
 	[Fact]
 	public void LeavingAZoneCancelsParking()
 	{
@@ -150,11 +151,14 @@ public class LevelTests : GameTest
 		Do("exit colBody ParkBack\nwait 4");
 		Assert.False(Game.parkingImage.gameObject.activeSelf);
 		Assert.False(Game.LevelCompletedPanel.activeSelf);
+		Do("enter colBody ParkBack\nwait 0.1\ntap GearManager.OnDrive\nwait 0.3\ntap GearManager.OnParkPadal\nwait 1\ntap GearManager.OnDrive\nwait 0.3\ntap GearManager.OnParkPadal\nwait 0.3\nexit colBody ParkBack\nwait 4");
+		Assert.False(Game.LevelCompletedPanel.activeSelf);
 		Do("enter Car(Clone) Finish\nwait 1.1");
 		Assert.True(Game.LevelCompletedPanel.activeSelf);
 	}
 
-	// The lever's moves, those through the midpoint finishing on the tween's callbacks.
+	// The lever's moves, those through the midpoint finishing on the tween's callbacks; from R,
+	// parking starts once the lever is in P, not as it passes D.
 	[Fact]
 	public void GearLeverMovesBetweenDRAndP()
 	{
@@ -170,6 +174,11 @@ public class LevelTests : GameTest
 			Assert.Equal(point.transform.localPosition.ToString(), gear.gearObj.transform.localPosition.ToString());
 			Assert.Equal(int.Parse(m[2]), GearManager.gearisIn);
 		}
+		Do("enter colBody ParkFront\nenter colBody ParkBack\nenter colBody ParkMiddle\nwait 0.1\ntap GearManager.OnParkPadal\nwait 0.2");
+		Assert.Equal(1, GearManager.gearisIn);
+		Assert.False(Game.parkingImage.gameObject.activeSelf);
+		Do("wait 0.2");
+		Assert.True(Game.parkingImage.gameObject.activeSelf);
 	}
 
 	// Job 14: score, best and total, stars, the VIP panel, the next level unlocked, the score to
@@ -295,8 +304,8 @@ public class LevelTests : GameTest
 		Assert.Equal("Menu", Host.Scene);
 	}
 
-	// The back key: in the menu it is ignored while loading; in a level it pauses and resumes;
-	// on a result page it goes home.
+	// The back key: in the menu and in a level it is ignored while loading; in a level it pauses
+	// and resumes; on a result page it goes home.
 	[Fact]
 	public void BackKeyPerPage()
 	{
@@ -308,6 +317,11 @@ public class LevelTests : GameTest
 		Assert.True(Game.pausePanel.activeSelf);
 		Do("key Escape");
 		Assert.False(Game.pausePanel.activeSelf);
+		GameManager first = Game;
+		Do("tap GameManager.OnPauseBtn\ntap GameManager.OnRetryPause\nwait 0.5\nkey Escape");
+		Assert.False(Game.pausePanel.activeSelf);
+		Do("wait 5");
+		Assert.NotSame(first, Game);
 		Do("hit Car(Clone) Obstacle1\nwait 3\nkey Escape\nwait 7");
 		Assert.Equal("Menu", Host.Scene);
 	}

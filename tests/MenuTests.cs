@@ -62,12 +62,14 @@ public class MenuTests : GameTest
 	}
 
 	// Job 4: lock, stars, best and "Watch NX" on each button; a locked level plays its count of
-	// videos, then opens with a popup; an open level leads to car selection.
+	// videos, less those watched at an earlier start, then opens with a popup; an open level leads
+	// to car selection.
 	[Fact]
 	public void LockedLevelsOpenAfterTheirVideos()
 	{
 		PlayerPrefs.SetInt("CurrentLevelStar1OfMode1", 2);
 		PlayerPrefs.SetInt("LevelBest1OffMode1", 500);
+		GameData.SetAlreadyWatchVideo(5, 1, "Level");
 		ToMenu();
 		Do("tap Menu.OnPlayAtMenu\nwait 1");
 		LevelButtons one = Level(1), three = Level(3);
@@ -75,6 +77,7 @@ public class MenuTests : GameTest
 		Assert.Equal("500", one.levelBest.text);
 		Assert.True(three.lockObj.activeSelf);
 		Assert.Equal("Watch 3X", three.watchText.text);
+		Assert.Equal("Watch 3X", Level(5).watchText.text);
 
 		Do("click Level3\nwait 0.1");
 		Assert.False(GameData.IsLevelUnlock(3, 1));
@@ -86,6 +89,9 @@ public class MenuTests : GameTest
 		Do("wait 2");
 		Assert.True(Level(4).unlockObj.activeSelf);
 		Assert.Equal(3, GameData.AlreadyWatchVideo(4, "Level"));
+		Do("tap PopUpManager.OnClosePopUP\nclick Level5\nwait 2.6");
+		Assert.True(GameData.IsLevelUnlock(5, 1));
+		Assert.Equal(4, GameData.AlreadyWatchVideo(5, "Level"));
 
 		Do("wait 0.4\nclick Level1\nwait 1");
 		Assert.Equal(1, Menu.cam.GetComponent<Animator>().GetInteger("Index"));
@@ -94,7 +100,7 @@ public class MenuTests : GameTest
 	static LevelButtons Level(int n) { return Object.FindObjectsOfType<LevelButtons>().Single(b => b.levelNo == n); }
 
 	// Job 5: cars within their class, the class tabs, a locked car's price and videos, unlocking
-	// by videos, a locked car's play asking for item 3, the deal popup on the second entry, and
+	// by videos (pressed again midway, still six in all), a locked car's play asking for item 3, the deal popup on the second entry, and
 	// play with an open car through the loading tip into the level.
 	[Fact]
 	public void CarSelection()
@@ -115,8 +121,9 @@ public class MenuTests : GameTest
 
 		Do("tap Menu.OnPlayAt_Player\nwait 0.4");
 		Assert.Contains("[store] buy unlockallcars: not paid", Said());
-		Do("tap Menu.OnWatchToUnlockCar\nwait 5");
+		Do("tap Menu.OnWatchToUnlockCar\nwait 1.1\ntap Menu.OnWatchToUnlockCar\nwait 5");
 		Assert.True(GameData.IsVehicleUnlock(2, 1) && Menu.unlockItem.activeSelf);
+		Assert.Equal(5, GameData.AlreadyWatchVideo(2, "Car"));
 
 		Do("tap PopUpManager.OnClosePopUP\ntap Menu.HandleBackEvent\nwait 1\nclick Level1\nwait 1");
 		Assert.Equal("A special deal is waiting in the shop", Find("messageText").GetComponent<Text>().text);
@@ -180,6 +187,7 @@ public class MenuTests : GameTest
 		Do("wait 0.2");
 		Assert.Equal(1f, Time.timeScale);
 		Do("tap Menu.OnShare\ntap JAllCalls.GetUserData\ntap JAllCalls.LoadFriendsApps\ntap JAllCalls.OnInviteFriends\nwait 0.2");
+		Assert.NotNull(JAllCalls.instance.GetFbProfileImage());
 		Do("tap JAllCalls.LikeFBPage\ntap Menu.OnRate\ntap Menu.OnMoreGame");
 		string said = Said();
 		foreach (string line in new[] { "[facebook] logged in", "[facebook] posted: Car Parking", "feature.jpg", "[facebook] user data loaded", "[facebook] friends loaded: 0", "[facebook] invite sent", "[url] https://www.facebook.com/", "[url] market://details?id=", "[url] " + ZalviLin.moreGameUrlAndroid })

@@ -33,7 +33,7 @@ public class ServicesTests : GameTest
 	}
 
 	// Job 18: at start the reminders of the start before are cleared, the VIP and car session
-	// reminders follow the ads' start, then the four fresh reminders.
+	// reminders follow the ads' start, then the four fresh reminders; the last one can be cancelled.
 	[Fact]
 	public void RemindersAtStart()
 	{
@@ -45,6 +45,8 @@ public class ServicesTests : GameTest
 		int cleared = said.IndexOf("[notify] #6 cancelled"), car = said.IndexOf("[notify] #7 in 28800 s: Bonus Car Session"), vip = said.IndexOf("VIP Session");
 		int fresh = said.IndexOf("Are You Ready To Try"), last = said.IndexOf("[notify] #12 in 234000 s: More Friends are waiting");
 		Assert.True(cleared >= 0 && cleared < car && car < vip && vip < fresh && fresh < last);
+		Do("tap JNotification.CancleLastNotification");
+		Assert.Contains("[notify] #12 cancelled", Said());
 	}
 
 	// Job 19: a banner on the loading page and on pause, interstitials between pages; once ads are

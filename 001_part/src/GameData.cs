@@ -10,8 +10,8 @@ using UnityEngine;
 public class GameData : MonoBehaviour {
 	
 	/// <summary>
-	/// Coin multiplier. It is raised to 2 by SetVIPTo(1) or SetVIPSession(1) and is never set back
-	/// to 1 here.
+	/// Coin multiplier. It is raised to 2 by SetVIPTo(1) or SetVIPSession(1), and SetVIPSession(0)
+	/// sets it back to 1 unless VIP was bought.
 	/// </summary>
 	public static int vipBonus = 1;
 	
@@ -104,6 +104,9 @@ public class GameData : MonoBehaviour {
 	public static void SetVIPSession(int val){
 		if(val==1){
 			vipBonus = 2;	
+		}
+		else if(!IsVIP()){
+			vipBonus = 1;
 		}
 		
 		PlayerPrefs.SetInt("IsVIPSession",val);

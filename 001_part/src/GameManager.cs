@@ -195,8 +195,8 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Back key behaviour: with no result page showing, it toggles pause. On a result page it goes
-    /// home, unless loading is already under way.
+    /// Back key behaviour: with no result page showing, it toggles pause, unless loading is under
+    /// way. On a result page it goes home, unless loading is already under way.
     /// </summary>
     void HandleBackEvent()
     {
@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour
             {
                 OnHidePause();
             }
-            else if (!isPageThere && !pausePanel.activeInHierarchy)
+            else if (!isPageThere && !pausePanel.activeInHierarchy && !loadingPanel.activeInHierarchy)
             {
                 OnPauseBtn();
             }
@@ -1342,13 +1342,15 @@ public class GameManager : MonoBehaviour
 
     }
     /// <summary>
-    /// Each call starts a new CheckForParking. Only the last one stays in parkingRoutine, so only
-    /// that one can be stopped by StopParking.
+    /// Each call starts CheckForParking afresh, stopping the one before, so StopParking can always
+    /// stop the one that runs.
     /// </summary>
     public void OnParkGear()
     {
         if (isStay)
         {
+            if (parkingRoutine != null)
+                StopCoroutine(parkingRoutine);
             parkingRoutine = StartCoroutine(CheckForParking());
             parkingImage.gameObject.SetActive(true);
             parkingImage.fillAmount = 0;

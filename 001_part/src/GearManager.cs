@@ -105,8 +105,7 @@ public class GearManager : MonoBehaviour {
 		iTween.MoveTo(gearObj.gameObject, iTween.Hash("x", pointD.transform.localPosition.x,"y",pointD.transform.localPosition.y,"islocal",true,"time",0.15f, "delay", 0, "easetype","bounce","onComplete","OnParkPadal","oncompletetarget",this.gameObject));	
 		currentPoint="D";
 		gearisIn=1;
-		// The game is notified here and again when the chained OnParkPadal reaches P from D.
-		GameM.OnParkGear();
+		// The game is notified once, when the chained OnParkPadal reaches P from D.
 	}
 	
 	void OnClick(){

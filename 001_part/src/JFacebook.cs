@@ -43,8 +43,7 @@ public class JFacebook : MonoBehaviour {
 		
 		if(SPFacebook.Instance.IsInited) 
 		{
-			// A new handler is added on every sign-in and never removed, so repeated sign-ins run
-			// OnAuth several times.
+			// OnAuth removes itself, so each sign-in runs it once.
 			SPFacebook.OnAuthCompleteAction += OnAuth;
 			SPFacebook.Instance.Login();
 		} 
@@ -115,6 +114,7 @@ public class JFacebook : MonoBehaviour {
 	
 	private void OnAuth(FB_Result result) 
 	{
+		SPFacebook.OnAuthCompleteAction -= OnAuth;
 
 		
 		if(SPFacebook.Instance.IsLoggedIn) 
@@ -147,13 +147,9 @@ public class JFacebook : MonoBehaviour {
 		if(result.Error == null) 
 		{
 			IsUserInfoLoaded = true;
-			SPFacebook.Instance.userInfo.LoadProfileImage(FB_ProfileImageSize.square);
-			Texture2D profileImage = SPFacebook.Instance.userInfo.GetProfileImage(FB_ProfileImageSize.large);
-
-
-			// The large image is read right after a square image load is asked for, so it may not
-			// be ready yet.
-			ConvertTextureToSprite(profileImage,out _UserProfileImage);
+			// The large image is read once its load has finished.
+			SPFacebook.Instance.userInfo.OnProfileImageLoaded += OnProfileImageLoaded;
+			SPFacebook.Instance.userInfo.LoadProfileImage(FB_ProfileImageSize.large);
 
 		} 
 		else 
@@ -161,6 +157,13 @@ public class JFacebook : MonoBehaviour {
 			Debug.Log("Opps, user data load failed, something was wrong");
 		}
 		
+	}
+	
+	private void OnProfileImageLoaded(FB_UserInfo user) 
+	{
+		user.OnProfileImageLoaded -= OnProfileImageLoaded;
+		Texture2D profileImage = user.GetProfileImage(FB_ProfileImageSize.large);
+		ConvertTextureToSprite(profileImage,out _UserProfileImage);
 	}
 	
 	private void OnFriendsDataLoaded(FB_Result res) 

@@ -49,7 +49,7 @@ public bool isRewardedAvailable;
 
     	if(banner == null) {
 			banner = AndroidAdMobController.Instance.CreateAdBanner(anchor, size);
-      registerdBanners.Add(sceneBannerId, banner);
+      registerdBanners[sceneBannerId] = banner;
       banner.ShowOnLoad = false;
 		}
     }
@@ -58,7 +58,7 @@ public bool isRewardedAvailable;
       if (banner == null)
       {
         banner = AndroidAdMobController.Instance.CreateAdBanner(anchor, size);
-        registerdBanners.Add(sceneBannerId, banner);
+        registerdBanners[sceneBannerId] = banner;
       }
         if (banner != null && banner.IsLoaded && !banner.IsOnScreen)
         {

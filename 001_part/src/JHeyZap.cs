@@ -102,7 +102,7 @@ public class JHeyZap : MonoBehaviour {
 			JUnityAds.instance.GiveRewardsByUnity();
 			return;
 		}
-			if (HZInterstitialAd.IsAvailable("post-level")) {
+			if (HZIncentivizedAd.IsAvailable("post-level")) {
 			HZIncentivizedShowOptions options_incentive = new HZIncentivizedShowOptions();
 
 	    	options_incentive.Tag = "post-level";
@@ -122,7 +122,7 @@ public class JHeyZap : MonoBehaviour {
             JUnityAds.instance.GiveRewardsByUnity();
             return;
         }
-        if (HZInterstitialAd.IsAvailable("post-level"))
+        if (HZIncentivizedAd.IsAvailable("post-level"))
         {
             HZIncentivizedShowOptions options_incentive = new HZIncentivizedShowOptions();
             options_incentive.Tag = "post-level";

@@ -68,7 +68,7 @@ public class JNotification : MonoBehaviour {
 
     public void ScheduleLocalNotification(string msg, int _seconds, int id)
     {
-        id = UM_NotificationController.Instance.ScheduleLocalNotification(Application.productName, msg, _seconds);
+        LastNotificationId = UM_NotificationController.Instance.ScheduleLocalNotification(Application.productName, msg, _seconds);
     }
 
     public void CancleLastNotification()

@@ -67,8 +67,7 @@ public class JRewardVideoHandler : MonoBehaviour {
 
     /// <summary>
     /// Checks run in order with Contains, so "REWARDAPPROVEDINFO" must be tested before
-    /// "REWARDAPPROVED", which it contains. Each of these branches calls GiveSomeReward, so one
-    /// view that raises several of them grants the reward more than once.
+    /// "REWARDAPPROVED", which it contains. Only an approval grants the reward.
     /// </summary>
     void onAppLovinEventReceived(string ev)
     {
@@ -98,8 +97,7 @@ public class JRewardVideoHandler : MonoBehaviour {
         }
         else if (ev.Contains("DISPLAYEDREWARDED"))
         {
-            if (JUnityAds.instance)
-                JUnityAds.instance.GiveSomeReward();
+            // Shown is not watched: the reward waits for the approval.
         }
     }
 

@@ -15,6 +15,7 @@ public class LevelButtons : MonoBehaviour {
 	
 	public void OnModeChage(int modeNo){
 		
+		SetStar();
 		CheckLock();
 	}
 	void Awake(){
@@ -57,7 +58,7 @@ public class LevelButtons : MonoBehaviour {
 		// levelWatchCount is indexed by levelNo, so it must have an entry for every level number
 		// used.
 		int watchCount=Menu.instance.levelWatchCount[levelNo]-GameData.AlreadyWatchVideo(levelNo,"Level");
-		watchText.text="Watch "+Menu.instance.levelWatchCount[levelNo]+"X";
+		watchText.text="Watch "+watchCount+"X";
 	}
 	
 	

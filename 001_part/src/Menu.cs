@@ -28,7 +28,7 @@ public class Menu : MonoBehaviour
 
     //player buying price
 
-    int[] price = new int[] { 0, 0, 50000, 80000, 120000, 140000, 150000, 200000, 250000, 300000, 320000, 380000, 400000, 420000, 4500000,500000 };
+    int[] price = new int[] { 0, 0, 50000, 80000, 120000, 140000, 150000, 200000, 250000, 300000, 320000, 380000, 400000, 420000, 450000,500000 };
     /// <summary>
     /// Indexed the same way as price, with index 0 unused.
     /// </summary>
@@ -585,7 +585,7 @@ public class Menu : MonoBehaviour
         iTween.ScaleTo(nextPlayerBtn.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "islocal", true, "time", 0.25, "delay", 0f, "easetype", iTween.EaseType.easeInCirc));
         iTween.ScaleTo(prePlayerBtn.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "islocal", true, "time", 0.25, "delay", 0f, "easetype", iTween.EaseType.easeInCirc));
 
-        if (GameData.IsVehicleUnlock(currentPlayerIndex, GameData.GetCarMode()))
+        if (GameData.IsVehicleUnlock(GetCurrentPlayerIndex(), GameData.GetCarMode()))
         {
             unlockItem.SetActive(true);
             lockItem.SetActive(false);
@@ -774,14 +774,13 @@ public class Menu : MonoBehaviour
                 break;
             case "Level":
                 watchCount++;
-                // Saves the watched count per level so progress is kept between sessions.
-                // watchCount counts this session only and is what gets compared against
-                // levelWatchCount.
+                // Saves the watched count per level so progress is kept between sessions. The
+                // saved count is what gets compared against levelWatchCount.
                 GameData.SetAlreadyWatchVideo(levelToUnlock, GameData.AlreadyWatchVideo(levelToUnlock, "Level") + 1, "Level");
 
                 if (CurrentlevelBtn)
                     CurrentlevelBtn.CheckLock();
-                if (watchCount >= levelWatchCount[levelToUnlock])
+                if (GameData.AlreadyWatchVideo(levelToUnlock, "Level") >= levelWatchCount[levelToUnlock])
                 {
                     watchCount = 0;
                     CallBackUnlockLevelByVideo();
@@ -797,8 +796,8 @@ public class Menu : MonoBehaviour
                 break;
             case "Car":
                 watchCount++;
-                // watchCount_ already holds the remaining count, so the car unlocks once this
-                // session's views reach it.
+                // watchCount_ holds the remaining count when the unlock was pressed, and watchCount
+                // the views since then, so the car unlocks once they reach it.
                 if (watchCount >= watchCount_)
                 {
                     PopUpManager.instance.OnClosePopUP();
@@ -878,6 +877,7 @@ public class Menu : MonoBehaviour
             OnCallBackVideo();
         }
         watchCount_ = watchNTime[GetCurrentPlayerIndex()] - GameData.AlreadyWatchVideo(GetCurrentPlayerIndex(), "Car");
+        watchCount = 0;
         watchToUnlockCarNText.text = watchCount_ + "X";
         PopUpManager.instance.SetMessage(PopUpManager.TypeOfButton.retry, PopUpManager.TypeOfMessage.pleaseWait);
     }
