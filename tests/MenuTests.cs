@@ -100,8 +100,9 @@ public class MenuTests : GameTest
 	static LevelButtons Level(int n) { return Object.FindObjectsOfType<LevelButtons>().Single(b => b.levelNo == n); }
 
 	// Job 5: cars within their class, the class tabs, a locked car's price and videos, unlocking
-	// by videos (pressed again midway, still six in all), a locked car's play asking for item 3, the deal popup on the second entry, and
-	// play with an open car through the loading tip into the level.
+	// by videos (pressed again midway, still six in all), a locked car's play asking for item 3,
+	// the deal popup on the second entry, and play with an open car through the loading tip into
+	// the level.
 	[Fact]
 	public void CarSelection()
 	{

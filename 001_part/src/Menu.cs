@@ -782,7 +782,6 @@ public class Menu : MonoBehaviour
                     CurrentlevelBtn.CheckLock();
                 if (GameData.AlreadyWatchVideo(levelToUnlock, "Level") >= levelWatchCount[levelToUnlock])
                 {
-                    watchCount = 0;
                     CallBackUnlockLevelByVideo();
                 }
                 else
