@@ -9,7 +9,7 @@ public class LevelTests : GameTest
 	static GameManager Game { get { return GameManager.instance; } }
 	static float Scale(GameObject g) { return g.transform.localScale.x; }
 
-	// Job 9: the chosen level and car at the level's start point, the skybox by level parity, the
+	// The chosen level and car at the level's start point, the skybox by level parity, the
 	// camera on the car, and the path camera starting the timer and the controls.
 	[Fact]
 	public void LevelStartsWithTheChosenLevelAndCar()
@@ -28,7 +28,7 @@ public class LevelTests : GameTest
 		Assert.True(Game.InGameContent.All(image => image.gameObject.activeSelf));
 	}
 
-	// Job 10: m:ss counting down, red from 5 s, then the save-me panel: coins (refused without
+	// The timer counts down in m:ss, red from 5 s, then the save-me panel: coins (refused without
 	// 200), a video, or close into level failed and retry.
 	[Fact]
 	public void TimerRunsOutIntoSaveMe()
@@ -62,7 +62,7 @@ public class LevelTests : GameTest
 		Assert.NotSame(failed, Game);
 	}
 
-	// Job 11: hitting an obstacle fails the level 2 s later; home from there.
+	// Hitting an obstacle fails the level 2 s later; home from there.
 	[Fact]
 	public void CrashFailsTheLevel()
 	{
@@ -95,7 +95,7 @@ public class LevelTests : GameTest
 		Assert.Equal(1, Scale(Game.levelFailedObj));
 	}
 
-	// Job 12: a coin (+10 × the VIP bonus, with its sound), the arrow, the AI car set moving, the
+	// A coin (+10 × the VIP bonus, with its sound), the arrow, the AI car set moving, the
 	// floor button animating the gate in and out.
 	[Fact]
 	public void CoinsArrowAiAndGate()
@@ -117,7 +117,7 @@ public class LevelTests : GameTest
 		Assert.Equal(30, Coins);
 	}
 
-	// Job 13: in all three zones with the lever to P, the fill runs over 3 s, then the effect,
+	// In all three zones with the lever to P, the fill runs over 3 s, then the effect,
 	// then the level is completed.
 	[Fact]
 	public void ParkingCompletesTheLevel()
@@ -181,7 +181,7 @@ public class LevelTests : GameTest
 		Assert.True(Game.parkingImage.gameObject.activeSelf);
 	}
 
-	// Job 14: score, best and total, stars, the VIP panel, the next level unlocked, the score to
+	// Score, best and total, stars, the VIP panel, the next level unlocked, the score to
 	// the leaderboard; Next with a new level opens the lucky boxes; a win leads to the menu on
 	// level selection.
 	[Fact]
@@ -279,7 +279,7 @@ public class LevelTests : GameTest
 		Assert.Equal("Menu", Host.Scene);
 	}
 
-	// Job 15: pause mutes and stops time with the banner up; resume, retry and home.
+	// Pause mutes and stops time with the banner up; resume, retry and home.
 	[Fact]
 	public void PauseResumeRetryAndHome()
 	{
@@ -326,7 +326,7 @@ public class LevelTests : GameTest
 		Assert.Equal("Menu", Host.Scene);
 	}
 
-	// Job 16: the engine volume ramps up and down with the accelerator in drive only; the brake.
+	// The engine volume ramps up and down with the accelerator in drive only; the brake.
 	[Fact]
 	public void DrivingSounds()
 	{

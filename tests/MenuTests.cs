@@ -12,7 +12,7 @@ public class MenuTests : GameTest
 	static float Scale(GameObject g) { return g.transform.localScale.x; }
 	static float X(GameObject g) { return g.transform.localPosition.x; }
 
-	// Job 3: play, settings, shop and back to the page it came from, the exit page with its
+	// Play, settings, shop and back to the page it came from, the exit page with its
 	// promotion on the back key, the big promotion on the first visit, quit.
 	[Fact]
 	public void MenuPagesOpenAndClose()
@@ -61,7 +61,7 @@ public class MenuTests : GameTest
 		Assert.True(ZalviLinHandler.instance.cBigAd.activeSelf);
 	}
 
-	// Job 4: lock, stars, best and "Watch NX" on each button; a locked level plays its count of
+	// Lock, stars, best and "Watch NX" on each button; a locked level plays its count of
 	// videos, less those watched at an earlier start, then opens with a popup; an open level leads
 	// to car selection.
 	[Fact]
@@ -99,7 +99,7 @@ public class MenuTests : GameTest
 
 	static LevelButtons Level(int n) { return Object.FindObjectsOfType<LevelButtons>().Single(b => b.levelNo == n); }
 
-	// Job 5: cars within their class, the class tabs, a locked car's price and videos, unlocking
+	// Cars within their class, the class tabs, a locked car's price and videos, unlocking
 	// by videos (pressed again midway, still six in all), a locked car's play asking for item 3,
 	// the deal popup on the second entry, and play with an open car through the loading tip into
 	// the level.
@@ -136,7 +136,7 @@ public class MenuTests : GameTest
 		Assert.Equal(2, GameData.GetVehicleNo());
 	}
 
-	// Job 6: every item goes through the store; unpaid grants nothing, paid grants the item,
+	// Every item goes through the store; unpaid grants nothing, paid grants the item,
 	// and an item bought before answers "Already Purchased".
 	[Fact]
 	public void ShopGrantsOnlyWhatIsPaid()
@@ -160,7 +160,7 @@ public class MenuTests : GameTest
 		Assert.Contains("[toast] Already Purchased", Said());
 	}
 
-	// Job 7: a video for 500 coins, the WhatsApp shares once each (a quick return asks again, the
+	// A video for 500 coins, the WhatsApp shares once each (a quick return asks again, the
 	// next pays), Facebook (game time stops while its dialog is up), the page, rate and more games.
 	[Fact]
 	public void FreeCoinsAndSocial()
@@ -263,7 +263,7 @@ public class SettingsTests : GameTest
 {
 	public SettingsTests() : base("settings") { }
 
-	// Job 8: sound off is stored and applied at the next start; the daily reward schedules a
+	// Sound off is stored and applied at the next start; the daily reward schedules a
 	// reminder; the control layout places the brake and sets which controls work.
 	[Fact]
 	public void SoundDailyRewardAndControls()

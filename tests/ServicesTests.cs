@@ -9,7 +9,7 @@ public class ServicesTests : GameTest
 {
 	public ServicesTests() : base("services") { }
 
-	// Job 17: the leaderboard shows the player's score once there is one, also after a new start,
+	// The leaderboard shows the player's score once there is one, also after a new start,
 	// the achievements, and signing out (the next request signs in again).
 	[Fact]
 	public void PlayGamesLeaderboardAchievementsAndSignOut()
@@ -32,7 +32,7 @@ public class ServicesTests : GameTest
 		Assert.Contains("[games] signed in", said);
 	}
 
-	// Job 18: at start the reminders of the start before are cleared, the VIP and car session
+	// At start the reminders of the start before are cleared, the VIP and car session
 	// reminders follow the ads' start, then the four fresh reminders; the last one can be cancelled.
 	[Fact]
 	public void RemindersAtStart()
@@ -49,7 +49,7 @@ public class ServicesTests : GameTest
 		Assert.Contains("[notify] #12 cancelled", Said());
 	}
 
-	// Job 19: a banner on the loading page and on pause, interstitials between pages; once ads are
+	// A banner on the loading page and on pause, interstitials between pages; once ads are
 	// bought off, no banner, interstitial or promotion banner, while rewarded videos stay.
 	[Fact]
 	public void AdsUntilBoughtOff()
@@ -97,7 +97,7 @@ public class ServicesTests : GameTest
 		Assert.Equal(1000, Coins);
 	}
 
-	// Job 20: the social hit when the page is liked, screen and video hits when called.
+	// The social hit when the page is liked, screen and video hits when called.
 	[Fact]
 	public void AnalyticsHits()
 	{
@@ -109,7 +109,7 @@ public class ServicesTests : GameTest
 		Assert.Contains("[analytics] event video play Reward 2", said);
 	}
 
-	// Job 21: the VIP badge, a bought item's button disabled, the random animator, and the effect
+	// The VIP badge, a bought item's button disabled, the random animator, and the effect
 	// that removes itself after 2 s.
 	[Fact]
 	public void SmallParts()

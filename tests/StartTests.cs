@@ -5,7 +5,7 @@ public class StartTests : GameTest
 {
 	public StartTests() : base("start") { }
 
-	// Job 1: the splash for 4 s, then the sign-in page until the sign-in bonus was taken (a guest is
+	// The splash for 4 s, then the sign-in page until the sign-in bonus was taken (a guest is
 	// asked again on the next start), then the menu, from the stored prefs.
 	[Fact]
 	public void SplashLeadsToSignInUntilTheBonusWasTaken()
@@ -29,7 +29,7 @@ public class StartTests : GameTest
 
 public class SignInTests : GameTest
 {
-	// Job 2: Google sign-in pays 250 coins once, with a toast, and opens the menu.
+	// Google sign-in pays 250 coins once, with a toast, and opens the menu.
 	[Fact]
 	public void GoogleSignInPaysOnceAndOpensMenu()
 	{
