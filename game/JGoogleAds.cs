@@ -5,13 +5,13 @@ public class JGoogleAds : MonoBehaviour {
 
   public static JGoogleAds instance;
 
-  private string BannersUnityId = string.Empty;
+  private string BannersUnitId = string.Empty;
   public GADBannerSize size = GADBannerSize.SMART_BANNER;
   public TextAnchor anchor = TextAnchor.LowerCenter;
-  private static Dictionary<string, GoogleMobileAdBanner> _refisterdBanners;
+  private static Dictionary<string, GoogleMobileAdBanner> _registerdBanners;
   GoogleMobileAdBanner banner;
 
-private string InterstitialUnityId = string.Empty;
+private string InterstitialUnitId = string.Empty;
 
 private string RewardedUnitId = string.Empty;
 public bool isRewardedAvailable;
@@ -22,8 +22,8 @@ public bool isRewardedAvailable;
 
   public void InitializeAll()
     {
-        BannersUnityId = ZalviLin.googleAndroidBannerId;
-        InterstitialUnityId = ZalviLin.googleAndroidInterestitialId;
+        BannersUnitId = ZalviLin.googleAndroidBannerId;
+        InterstitialUnitId = ZalviLin.googleAndroidInterestitialId;
 
         if (!GoogleMobileAd.IsInited)
         {
@@ -37,11 +37,11 @@ public bool isRewardedAvailable;
 
     public void InitBanner() {
     	if(AndroidAdMobController.Instance.IsInited) {
-			if(!AndroidAdMobController.Instance.BannersUunitId.Equals(BannersUnityId)) {
-				AndroidAdMobController.Instance.SetBannersUnitID(BannersUnityId);
+			if(!AndroidAdMobController.Instance.BannersUunitId.Equals(BannersUnitId)) {
+				AndroidAdMobController.Instance.SetBannersUnitID(BannersUnitId);
 			}
 		} else {
-			AndroidAdMobController.Instance.Init(BannersUnityId);
+			AndroidAdMobController.Instance.Init(BannersUnitId);
 		}
     }
 
@@ -80,10 +80,10 @@ public bool isRewardedAvailable;
 
 public static Dictionary<string, GoogleMobileAdBanner> registerdBanners {
       get {
-        if(_refisterdBanners == null) {
-          _refisterdBanners = new Dictionary<string, GoogleMobileAdBanner>();
+        if(_registerdBanners == null) {
+          _registerdBanners = new Dictionary<string, GoogleMobileAdBanner>();
         }
-        return _refisterdBanners;
+        return _registerdBanners;
       }
     }
 
@@ -97,14 +97,14 @@ public string sceneBannerId {
     {
         if (AndroidAdMobController.Instance.IsInited)
         {
-            if (!AndroidAdMobController.Instance.InterstisialUnitId.Equals(InterstitialUnityId))
+            if (!AndroidAdMobController.Instance.InterstisialUnitId.Equals(InterstitialUnitId))
             {
-                AndroidAdMobController.Instance.SetInterstisialsUnitID(InterstitialUnityId);
+                AndroidAdMobController.Instance.SetInterstisialsUnitID(InterstitialUnitId);
             }
         }
         else
         {
-            AndroidAdMobController.Instance.Init(InterstitialUnityId);
+            AndroidAdMobController.Instance.Init(InterstitialUnitId);
         }
     }
 
@@ -138,7 +138,7 @@ public string sceneBannerId {
             AndroidAdMobController.Instance.Init(RewardedUnitId);
         }
         GoogleMobileAd.OnRewardedVideoAdFailedToLoad += OnHandleFailedToLoad;
-        GoogleMobileAd.OnRewarded += HanldeOnRewarded;
+        GoogleMobileAd.OnRewarded += HandleOnRewarded;
         GoogleMobileAd.OnRewardedVideoLoaded += HandleOnRewardedVideoLoaded;
         GoogleMobileAd.OnRewardedVideoAdClosed += HandleOnRewardedVideoAdClosed;
         GoogleMobileAd.LoadRewardedVideo();
@@ -149,7 +149,7 @@ public string sceneBannerId {
         isRewardedAvailable = false;
         Invoke("LoadRewardedVideo", 0.5f);
     }
-    void HanldeOnRewarded(string it, int count){
+    void HandleOnRewarded(string it, int count){
 
 		if (JUnityAds.instance) {
 			JUnityAds.instance.GiveSomeReward();
