@@ -161,12 +161,12 @@ public class GameManager : MonoBehaviour
     }
     public void SetCar()
     {
-        GameObject tempObj = null;
+        GameObject startPoint = null;
         
         // Levels and carPos are indexed by the current level, and rally and retro by the vehicle
         // number. Car mode 1 selects rally, and any other mode selects retro.
         Levels[GameData.GetLevel()].SetActive(true);
-        tempObj = carPos[GameData.GetLevel()];
+        startPoint = carPos[GameData.GetLevel()];
         if (GameData.GetCarMode() == 1)
         {
             player = Instantiate(rally[GameData.GetVehicleNo()]) as GameObject;
@@ -175,8 +175,8 @@ public class GameManager : MonoBehaviour
         {
             player = Instantiate(retro[GameData.GetVehicleNo()]) as GameObject;
         }
-        player.transform.position = tempObj.transform.position;
-        player.transform.localEulerAngles = tempObj.transform.localEulerAngles;
+        player.transform.position = startPoint.transform.position;
+        player.transform.localEulerAngles = startPoint.transform.localEulerAngles;
         player.SetActive(true);
         FindObjectOfType<RCC_Camera>().playerCar=player.transform;
     }
@@ -372,8 +372,7 @@ public class GameManager : MonoBehaviour
 
         var t = Mathf.FloorToInt(currentTime / 60F);
         var s = Mathf.FloorToInt(currentTime - t * 60);
-        var timeString = string.Format("{0:0}:{1:00}", t, s);
-        return timeString;
+        return string.Format("{0:0}:{1:00}", t, s);
     }
     void TimerHandler()
     {
@@ -448,18 +447,16 @@ public class GameManager : MonoBehaviour
             GameData.starCollected = 3;
         }
         GameData.SetCurrentLevelStar(GameData.GetLevel(), GameData.starCollected, GameData.currentMode);
-        float endTime = Time.time;
-        float score = endTime - _startTime;
+        float timeTaken = Time.time - _startTime;
         int vipBonus = 1;
         if (GameData.IsVIP() || GameData.IsVIPSession())
         {
             vipBonus = 2;
         }
-        int myL = (int)score;
-        int myR = 20;
+        int pointsPerSecond = 20;
         // Score is whole seconds elapsed × 20 × stars × VIP multiplier. For example, 45.8 s with 3
         // stars and no VIP gives 45 × 20 × 3 × 1 = 2700. A VIP player gets 5400.
-        int myScore = myL*myR * GameData.starCollected*vipBonus;
+        int myScore = (int)timeTaken*pointsPerSecond * GameData.starCollected*vipBonus;
         Debug.Log("Score is " + myScore);
         // Uses >= so that an equal score also rewrites the level best. The total score always
         // grows by the run's score, best or not.
@@ -715,7 +712,6 @@ public class GameManager : MonoBehaviour
         {
             Destroy(player);
         }
-        GameObject tempObj = carPos[GameData.GetLevel()];
         if (GameData.GetCarMode() == 1)
         {
             player = Instantiate(rally[GameData.GetVehicleNo()]) as GameObject;
@@ -1061,8 +1057,7 @@ public class GameManager : MonoBehaviour
         }
         // Range(1, 7) returns 1 to 6, which picks one of the six orderings of the three boxes.
         // Index 0 of luckyBoxes is never moved.
-        int ran = UnityEngine.Random.Range(1, 7);
-        switch (ran)
+        switch (UnityEngine.Random.Range(1, 7))
         {
             case 1:
                 luckyBoxes[1].transform.localPosition = positions[1];
