@@ -813,8 +813,7 @@ public class Menu : MonoBehaviour
                     GameData.SetAlreadyWatchVideo(GetCurrentPlayerIndex(), GameData.AlreadyWatchVideo(GetCurrentPlayerIndex(), "Car") + 1, "Car");
                     Invoke("ShowRewardVideo", .5f);
                 }
-                int nn = watchNTime[GetCurrentPlayerIndex()] - GameData.AlreadyWatchVideo(GetCurrentPlayerIndex(), "Car");
-                watchToUnlockCarNText.text = nn + "X";
+                watchToUnlockCarNText.text = (watchNTime[GetCurrentPlayerIndex()] - GameData.AlreadyWatchVideo(GetCurrentPlayerIndex(), "Car")) + "X";
                 break;
             default:
                 break;
@@ -838,8 +837,7 @@ public class Menu : MonoBehaviour
         if (ZalviLinHandler.instance) ZalviLinHandler.instance.ShowExitPage();
         GameData.UnlockLevel(levelToUnlock, GameData.currentMode);
         // Refreshes every level button's lock state, not only the one that was clicked.
-        LevelButtons[] btns = FindObjectsOfType<LevelButtons>();
-        foreach (LevelButtons b in btns)
+        foreach (LevelButtons b in FindObjectsOfType<LevelButtons>())
         {
             b.CheckLock();
         }
@@ -1065,8 +1063,7 @@ public class Menu : MonoBehaviour
                 GameData.UnlockLevel(i, 2);
             }
 
-            LevelButtons[] lBtns = GameObject.FindObjectsOfType<LevelButtons>();
-            foreach (LevelButtons b in lBtns)
+            foreach (LevelButtons b in GameObject.FindObjectsOfType<LevelButtons>())
             {
                 b.CheckLock();
             }
