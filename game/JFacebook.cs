@@ -12,7 +12,7 @@ using SA.Common.Animation;
 public class JFacebook : MonoBehaviour {
 
 	public static JFacebook instance = null;
-	bool IsAuntificated = false;
+	bool IsAuthenticated = false;
 	bool IsUserInfoLoaded = false; 
 	[HideInInspector]
 	public Image fbUserImage;
@@ -24,7 +24,7 @@ public class JFacebook : MonoBehaviour {
 		instance = this;
 	}
 
-	bool IsFrindsInfoLoaded = false; 
+	bool IsFriendsInfoLoaded = false; 
 	public Texture2D icon;
 	string title = "Hello";
 	string message = "Play with me";
@@ -119,7 +119,7 @@ public class JFacebook : MonoBehaviour {
 		
 		if(SPFacebook.Instance.IsLoggedIn) 
 		{
-			IsAuntificated = true;
+			IsAuthenticated = true;
 		} 
 		
 	}
@@ -162,8 +162,7 @@ public class JFacebook : MonoBehaviour {
 	private void OnProfileImageLoaded(FB_UserInfo user) 
 	{
 		user.OnProfileImageLoaded -= OnProfileImageLoaded;
-		Texture2D profileImage = user.GetProfileImage(FB_ProfileImageSize.large);
-		ConvertTextureToSprite(profileImage,out _UserProfileImage);
+		ConvertTextureToSprite(user.GetProfileImage(FB_ProfileImageSize.large),out _UserProfileImage);
 	}
 	
 	private void OnFriendsDataLoaded(FB_Result res) 
@@ -175,7 +174,7 @@ public class JFacebook : MonoBehaviour {
 			{
 				u.LoadProfileImage (FB_ProfileImageSize.square);
 			}
-			IsFrindsInfoLoaded = true;
+			IsFriendsInfoLoaded = true;
 		} 
 		else 
 		{
@@ -216,9 +215,7 @@ public class JFacebook : MonoBehaviour {
 	
     void ConvertTextureToSprite(Texture2D fromTexture,out Sprite toSprite)
     {
-        Rect r = new Rect(0,0,fromTexture.width,fromTexture.height);
-        Vector2 v = new Vector2(0.5f,0.5f);
-        toSprite = Sprite.Create(fromTexture,r,v); 
+        toSprite = Sprite.Create(fromTexture,new Rect(0,0,fromTexture.width,fromTexture.height),new Vector2(0.5f,0.5f)); 
     }
 
 
@@ -254,11 +251,9 @@ public class JFacebook : MonoBehaviour {
 	
 	public  void PostWithAuthCheck() 
 	{
-		SPFacebook f = SPFacebook.Instance;
-			
 		string linkShare = "https://play.google.com/store/apps/details?id="+Application.identifier;
 
-		f.FeedShare(string.Empty, linkShare, Application.productName,
+		SPFacebook.Instance.FeedShare(string.Empty, linkShare, Application.productName,
 		           	"I thought up a witty tagline about this Game ","Best #androidgames by "+Application.companyName, 
 		           	JAdController.instance.fbImageLink+"feature.jpg", string.Empty, 
 		           	string.Empty, string.Empty);
@@ -267,11 +262,10 @@ public class JFacebook : MonoBehaviour {
 	public void OnShareNative()
 	{
 
-		Texture2D shareTexture = icon;
 		// Shares the store link with the text through the Android share sheet; the player picks
 		// the target app.
 		AndroidSocialGate.StartShareIntent(Application.productName,
-		                                   "https://play.google.com/store/apps/details?id="+Application.identifier+"\n"+"Try this awesome game, "+" I am Enjoying a lot playing this game with friends ",shareTexture, string.Empty);
+		                                   "https://play.google.com/store/apps/details?id="+Application.identifier+"\n"+"Try this awesome game, "+" I am Enjoying a lot playing this game with friends ",icon, string.Empty);
 
 	}
 
