@@ -28,7 +28,7 @@ public class DollarHandler : MonoBehaviour {
 					snd.transform.position = Camera.main.transform.position;
 				}
 				
-				// Each coin adds 10 times vipBonus, which is 10 normally or 20 once VIP is set, so
+				// Each coin adds 10 times vipBonus, which is 1 normally or 2 once VIP is set, so
 				// five coins give 50 or 100.
 				GameData.SetCoins(GameData.GetCoins() + 10 * (GameData.vipBonus) );
 			}

@@ -821,7 +821,7 @@ public class GameManager : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
         // Only the first 100 steps yield, each waiting about 0.0001/score seconds, which in
         // practice means one frame each. The rest of the count finishes in a single frame. With a
-        // score of 0 the loop runs once and never yields, so the division by zero is not reached.
+        // score of 0 the one step waits 0.0001/0 s, which is endless, so the count never ends.
         for (int i = 0; i <= animatedScore; i++)
         {
             if (i <= 100)

@@ -939,8 +939,8 @@ public class Menu : MonoBehaviour
     }
     void ShowAdvanceAd()
     {
-        // A big ad is shown on the first menu visit and on every visit from the fourth on. Visits
-        // 2 and 3 use the smaller "menu" placement. The counter is static, so it counts across
+        // A big ad is shown on the first menu visit and on every visit from the fifth on. Visits
+        // 2 to 4 use the smaller "menu" placement. The counter is static, so it counts across
         // reloads.
         if (countSBig == 0 || countSBig >= 4)
         {
