@@ -39,7 +39,7 @@ public class GameManager : MonoBehaviour
     private float currentTime = 0;
     private float levelTime = 60f;
     public Text timerText;
-    private Coroutine beapCouritne;
+    private Coroutine beapCoroutine;
     private bool isStartedBeap = false;
 
     public Text scoreTxt, scoreBorderTxt, levelbestborderTxt, totalborderTxt, levelbestTxt, totalTxt;
@@ -390,7 +390,7 @@ public class GameManager : MonoBehaviour
         // cleared, so a later countdown in the same scene does not beep again.
         if (currentTime <= 5&& !isPageThere)
         {
-            BeamFiveSecond();
+            BeapFiveSecond();
         }
         if (currentTime <= 0)
         {
@@ -411,12 +411,12 @@ public class GameManager : MonoBehaviour
 
 
     }
-    void BeamFiveSecond()
+    void BeapFiveSecond()
     {
         if (isStartedBeap)
             return;
         isStartedBeap = true;
-        beapCouritne = StartCoroutine(BeapNow());
+        beapCoroutine = StartCoroutine(BeapNow());
     }
     IEnumerator BeapNow()
     {
@@ -738,8 +738,8 @@ public class GameManager : MonoBehaviour
         if (isPageThere)
             return;
         // Stops the warning beeps so they do not carry on over the result panel.
-        if (beapCouritne != null)
-            StopCoroutine(beapCouritne);
+        if (beapCoroutine != null)
+            StopCoroutine(beapCoroutine);
         Invoke("ShowCBannerAd", 0.35f);
         StartCoroutine(ShowAd("levelfail", 0.45f, 0.65f));
         isPageThere = true;
@@ -772,8 +772,8 @@ public class GameManager : MonoBehaviour
         if (isPageThere)
             return;
 
-        if (beapCouritne != null)
-            StopCoroutine(beapCouritne);
+        if (beapCoroutine != null)
+            StopCoroutine(beapCoroutine);
 
         // The next level is unlocked before isPageThere is set. canShowLuckyPanel is therefore
         // decided by whether that level was locked before this run.
@@ -1488,9 +1488,9 @@ public class GameManager : MonoBehaviour
         isPressedAccel = true;
         if(accelRoutine!=null)
         StopCoroutine(accelRoutine);
-        accelRoutine=StartCoroutine(IncreaseVolue());
+        accelRoutine=StartCoroutine(IncreaseVolume());
     }
-    IEnumerator IncreaseVolue()
+    IEnumerator IncreaseVolume()
     {
         // Raises the volume by 0.3 in 0.01 steps, one step about every 0.01 s. Each press or
         // release stops the ramp in progress first, so the two never run together.
@@ -1508,9 +1508,9 @@ public class GameManager : MonoBehaviour
         isPressedAccel=false;
         if (accelRoutine != null)
         StopCoroutine(accelRoutine);
-        accelRoutine = StartCoroutine(DownVolue());
+        accelRoutine = StartCoroutine(DownVolume());
     }
-    IEnumerator DownVolue()
+    IEnumerator DownVolume()
     {
         for (int i = 0; i < 30; i++)
         {
