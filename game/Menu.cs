@@ -92,7 +92,7 @@ public class Menu : MonoBehaviour
     public Text loadingMsg;
 
     string rewardFor;
-    int watchCount_, watchCount = 0;
+    int carWatchesLeft, watchCount = 0;
     int levelToUnlock;
     int indexRallycar = 1, indexRetroCar = 1;
 
@@ -692,11 +692,11 @@ public class Menu : MonoBehaviour
         }
         priceText.text = string.Empty + price[GetCurrentPlayerIndex()];
 
-        // Stored in watchCount_ because the "Car" video callback compares its session count
+        // Stored in carWatchesLeft because the "Car" video callback compares its session count
         // against this remaining value.
-        watchCount_ = watchNTime[GetCurrentPlayerIndex()] - GameData.AlreadyWatchVideo(GetCurrentPlayerIndex(), "Car");
+        carWatchesLeft = watchNTime[GetCurrentPlayerIndex()] - GameData.AlreadyWatchVideo(GetCurrentPlayerIndex(), "Car");
 
-        watchToUnlockCarNText.text = watchCount_ + "X";
+        watchToUnlockCarNText.text = carWatchesLeft + "X";
 
     }
 
@@ -795,9 +795,9 @@ public class Menu : MonoBehaviour
                 break;
             case "Car":
                 watchCount++;
-                // watchCount_ holds the remaining count when the unlock was pressed, and watchCount
+                // carWatchesLeft holds the remaining count when the unlock was pressed, and watchCount
                 // the views since then, so the car unlocks once they reach it.
-                if (watchCount >= watchCount_)
+                if (watchCount >= carWatchesLeft)
                 {
                     PopUpManager.instance.OnClosePopUP();
                     GameData.UnLockVehicle(GetCurrentPlayerIndex(), GameData.GetCarMode());
@@ -862,7 +862,7 @@ public class Menu : MonoBehaviour
     }
 
     /// <summary>
-    /// The editor path calls the callback before watchCount_ is refreshed below, so it compares
+    /// The editor path calls the callback before carWatchesLeft is refreshed below, so it compares
     /// against the value set by CheckPlayerDetail.
     /// </summary>
     public void OnWatchToUnlockCar()
@@ -873,9 +873,9 @@ public class Menu : MonoBehaviour
         {
             OnCallBackVideo();
         }
-        watchCount_ = watchNTime[GetCurrentPlayerIndex()] - GameData.AlreadyWatchVideo(GetCurrentPlayerIndex(), "Car");
+        carWatchesLeft = watchNTime[GetCurrentPlayerIndex()] - GameData.AlreadyWatchVideo(GetCurrentPlayerIndex(), "Car");
         watchCount = 0;
-        watchToUnlockCarNText.text = watchCount_ + "X";
+        watchToUnlockCarNText.text = carWatchesLeft + "X";
         PopUpManager.instance.SetMessage(PopUpManager.TypeOfButton.retry, PopUpManager.TypeOfMessage.pleaseWait);
     }
 
