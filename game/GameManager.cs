@@ -1147,12 +1147,12 @@ public class GameManager : MonoBehaviour
     /// The zero-second wait delays the ad call by one frame. Ads are only shown when JAllCalls
     /// exists.
     /// </summary>
-    IEnumerator ShowAd(string at, float xval, float yval)
+    IEnumerator ShowAd(string at, float minDelay, float maxDelay)
     {
         yield return new WaitForSeconds(0);
         if (JAllCalls.instance)
         {
-            JAllCalls.instance.ShowAdAt(at, xval, yval);
+            JAllCalls.instance.ShowAdAt(at, minDelay, maxDelay);
         }
     }
     void SendDataToGoogle()

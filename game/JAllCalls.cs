@@ -269,9 +269,9 @@ public class JAllCalls : MonoBehaviour
 	}
 	
 
-	public void ShowAdAt(string at,float xval,float yval)
+	public void ShowAdAt(string at,float minDelay,float maxDelay)
 	{
-		StartCoroutine(ShowAd(at,xval,yval));
+		StartCoroutine(ShowAd(at,minDelay,maxDelay));
 	}
 
 	public void ShowRewardedAdGoolge()
@@ -298,9 +298,9 @@ public class JAllCalls : MonoBehaviour
 	/// Waits a random time between the two given seconds before asking for the ad, so the ad can
 	/// appear after the screen has changed.
 	/// </summary>
-	System.Collections.IEnumerator ShowAd(string at,float xval,float yval)
+	System.Collections.IEnumerator ShowAd(string at,float minDelay,float maxDelay)
 	{
-		yield return new WaitForSeconds(Random.Range(xval,yval));
+		yield return new WaitForSeconds(Random.Range(minDelay,maxDelay));
 		if(JAdController.instance)
 			JAdController.instance.ShowAd(at);
 	}	

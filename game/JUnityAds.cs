@@ -116,9 +116,9 @@ public class JUnityAds : MonoBehaviour
         }
     }
 
-    IEnumerator ShowAd(string at, float xval, float yval)
+    IEnumerator ShowAd(string at, float minDelay, float maxDelay)
     {
-        yield return new WaitForSeconds(Random.Range(xval, yval));
+        yield return new WaitForSeconds(Random.Range(minDelay, maxDelay));
     }
     private void HandleShowResultsJustAds(ShowResult result)
     {

@@ -953,12 +953,12 @@ public class Menu : MonoBehaviour
         countSBig++;
     }
 
-    IEnumerator ShowAd(string at, float xval, float yval)
+    IEnumerator ShowAd(string at, float minDelay, float maxDelay)
     {
         // Waiting zero seconds moves the ad call to the next frame, after the page change has
         // started.
         yield return new WaitForSeconds(0f);
-        if (JAllCalls.instance) JAllCalls.instance.ShowAdAt(at, xval, yval);
+        if (JAllCalls.instance) JAllCalls.instance.ShowAdAt(at, minDelay, maxDelay);
     }
 
     void SendDataToGoogle()
