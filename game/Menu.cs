@@ -795,8 +795,8 @@ public class Menu : MonoBehaviour
                 break;
             case "Car":
                 watchCount++;
-                // carWatchesLeft holds the remaining count when the unlock was pressed, and watchCount
-                // the views since then, so the car unlocks once they reach it.
+                // carWatchesLeft holds the remaining count when the unlock was pressed, and
+                // watchCount the views since then, so the car unlocks once they reach it.
                 if (watchCount >= carWatchesLeft)
                 {
                     PopUpManager.instance.OnClosePopUP();
